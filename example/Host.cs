@@ -1,8 +1,5 @@
-// Host program: plays the Unity engine's part for the stand-in in stubs/. It builds the Menu and
-// Game scenes (engine scenes are not written), runs one 0.1 s frame per line of standard input and
-// prints what the player would see.
+// Host program in Unity's place: builds the scenes, runs a frame per input line, prints the view.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,9 +7,6 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    // The words of the current line: held keys by KeyCode name, or menu buttons to click.
-    static string[] words = new string[0];
-
     public static void Main()
     {
         Load();
@@ -29,12 +23,16 @@ public static class Host
         SceneManager.scenes["Game"] = Game;
         SceneManager.objects.Clear();
         Menu();
+        SceneManager.RunFrame(); // the menu's first frame, before any input
     }
 
     public static string Step(string line)
     {
-        words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        Input.held = new HashSet<KeyCode>(words.Where(Enum.GetNames<KeyCode>().Contains).Select(Enum.Parse<KeyCode>));
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        // Clicks act in the frame that follows, as with Unity's event system.
+        foreach (GameObject obj in Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => words.Contains(obj.name)))
+            obj.GetComponent<Button>()?.onClick.Invoke();
+        Input.held = words.Where(Enum.GetNames<KeyCode>().Contains).Select(Enum.Parse<KeyCode>).ToArray();
         SceneManager.RunFrame();
         return Show();
     }
@@ -44,7 +42,6 @@ public static class Host
         script menu = new GameObject("Menu").AddComponent<script>();
         menu.StartButton = new GameObject("Start").AddComponent<Button>();
         menu.QuitButton = new GameObject("Quit").AddComponent<Button>();
-        new GameObject("EventSystem").AddComponent<EventSystem>();
     }
 
     static void Game()
@@ -52,8 +49,7 @@ public static class Host
         GameObject player = new GameObject("Player") { tag = "Player" };
         player.AddComponent<SpriteRenderer>();
         player.AddComponent<PlayerController>();
-        GameObject enemy = new GameObject("Enemy");
-        enemy.SetActive(false);
+        GameObject enemy = new GameObject("Enemy") { activeSelf = false };
         enemy.AddComponent<SpriteRenderer>();
         enemy.AddComponent<Enemy>().speed = 1.5f;
         GameObject goal = new GameObject("Goal") { tag = "Finish" };
@@ -62,34 +58,22 @@ public static class Host
         GameObject score = new GameObject("Score") { tag = "Score" };
         score.AddComponent<Score>().Text = score.AddComponent<Text>();
         score.GetComponent<Text>().text = "Score: 0";
-        new GameObject("Message") { tag = "Text" }.AddComponent<Text>().text = "";
+        new GameObject("Message") { tag = "Text" }.AddComponent<Text>();
     }
 
     static string Show()
     {
-        GameObject player = GameObject.FindWithTag("Player");
+        GameObject player = GameObject.FindWithTag("Player"), goal = GameObject.FindWithTag("Finish");
         if (player == null) return "Menu: Start or Quit";
-        GameObject goal = GameObject.FindWithTag("Finish");
-        IEnumerable<string> enemies = Resources.FindObjectsOfTypeAll<GameObject>()
-            .Where(obj => obj.name == "Enemy (Clone)").Select(enemy => "enemy " + Place(enemy) + Facing(enemy));
-        return string.Join(" | ", new[] { "player " + Place(player) + Facing(player) + (player.GetComponent<SpriteRenderer>().enabled ? "" : " hidden"),
-            goal == null ? "no goal" : "goal " + Place(goal) }.Concat(enemies)
-            .Concat(new[] { Shown("Score"), "message: " + Shown("Text") }));
+        return string.Join(" | ", new[] { "player " + Sprite(player) + (player.GetComponent<SpriteRenderer>().enabled ? "" : " hidden"),
+            goal == null ? "no goal" : "goal " + At(goal) }
+            .Concat(Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Enemy (Clone)").Select(enemy => "enemy " + Sprite(enemy)))
+            .Append(Shown("Score")).Append("message: " + Shown("Text")));
     }
 
-    static string Place(GameObject obj) => $"({obj.transform.position.x:F2}, {obj.transform.position.y:F2})";
+    static string At(GameObject obj) => $"({obj.transform.position.x:F2}, {obj.transform.position.y:F2})";
 
-    static string Facing(GameObject obj) => obj.GetComponent<SpriteRenderer>().flipX ? " facing left" : " facing right";
+    static string Sprite(GameObject obj) => At(obj) + (obj.GetComponent<SpriteRenderer>().flipX ? " facing left" : " facing right");
 
     static string Shown(string tag) => GameObject.FindWithTag(tag).GetComponent<Text>().text;
-
-    // Unity's event system: clicks each menu button named on the line, after the buttons' Start.
-    class EventSystem : MonoBehaviour
-    {
-        void Update()
-        {
-            foreach (GameObject obj in Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => words.Contains(obj.name)))
-                obj.GetComponent<Button>()?.onClick.Invoke();
-        }
-    }
 }

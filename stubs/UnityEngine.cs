@@ -1,10 +1,12 @@
-// Stand-in for the Unity engine, which can't run here: not Unity itself, only the members the
-// scripts in src/ call, plus what the host in example/ needs to build scenes and run frames.
+// Stand-in for the Unity engine: only the members the scripts in src/ call, and what the host in
+// example/ needs to build scenes and run frames.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
+
+#pragma warning disable CS0660, CS0661
 
 namespace UnityEngine
 {
@@ -19,8 +21,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-        public override bool Equals(object other) => other is Vector3 v && this == v;
-        public override int GetHashCode() => (x, y, z).GetHashCode();
         public static float Distance(Vector3 a, Vector3 b)
         {
             Vector3 d = a - b;
@@ -46,48 +46,39 @@ namespace UnityEngine
         }
     }
 
-    public struct Quaternion
-    {
-        public static Quaternion identity => new Quaternion();
-    }
+    public struct Quaternion { public static Quaternion identity; }
 
     public static class Random
     {
-        static readonly System.Random random = new System.Random();
+        static System.Random random = new System.Random();
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 
-    // Set by the host before each frame.
     public static class Time { public static float deltaTime; }
 
     public static class Input
     {
-        public static HashSet<KeyCode> held = new HashSet<KeyCode>();
+        public static KeyCode[] held;
         public static bool GetKey(KeyCode key) => held.Contains(key);
     }
 
-    // Quit only records the request; the host ends the program.
     public static class Application
     {
         public static bool quitting;
         public static void Quit() { quitting = true; }
     }
 
-    public static class Resources
-    {
-        public static T[] FindObjectsOfTypeAll<T>() => SceneManager.objects.OfType<T>().ToArray();
-    }
+    public static class Resources { public static T[] FindObjectsOfTypeAll<T>() => SceneManager.objects.OfType<T>().ToArray(); }
 
     public class Transform { public Vector3 position; }
 
     public class GameObject
     {
         public string name, tag;
-        public bool activeSelf { get; private set; } = true;
+        public bool activeSelf = true;
         public Transform transform = new Transform();
         internal List<Component> components = new List<Component>();
         public GameObject(string name) { this.name = name; SceneManager.objects.Add(this); }
-        public void SetActive(bool value) { activeSelf = value; }
         public static GameObject FindWithTag(string tag) => SceneManager.objects.FirstOrDefault(obj => obj.activeSelf && obj.tag == tag);
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T AddComponent<T>() where T : Component, new()
@@ -114,11 +105,7 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component { public bool flipX, enabled = true; }
 
-    // No colliders in these scenes, so a move is never stopped.
-    public class CharacterController : Component
-    {
-        public void Move(Vector3 motion) { transform.position += motion; }
-    }
+    public class CharacterController : Component { public void Move(Vector3 motion) { transform.position += motion; } }
 
     public class MonoBehaviour : Component
     {
@@ -126,7 +113,6 @@ namespace UnityEngine
 
         public static void Destroy(GameObject obj) { SceneManager.objects.Remove(obj); }
 
-        // Clones every component with its field values; the clone is active even when the original is not.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             GameObject clone = new GameObject(original.name + " (Clone)") { tag = original.tag };
@@ -135,9 +121,8 @@ namespace UnityEngine
             return clone;
         }
 
-        // Start and Update are private in the scripts, so the engine calls them by name.
         internal void Send(string message) =>
-            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
+            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(this, null);
     }
 }
 
@@ -145,17 +130,14 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        // Every object of the loaded scene, inactive ones among them, in the order they were made.
         public static List<GameObject> objects = new List<GameObject>();
-        // The host's builder of each scene's objects, by scene name.
         public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static string pending;
 
         // Takes effect at the end of the current frame.
         public static void LoadScene(string sceneName) { pending = sceneName; }
 
-        // One frame: Start for each behaviour not yet started, then Update for each whose object
-        // still stands; objects made during the frame wait for the next one.
+        // Objects made during the frame wait for the next one.
         public static void RunFrame()
         {
             List<MonoBehaviour> behaviours = objects.Where(obj => obj.activeSelf).SelectMany(obj => obj.components.OfType<MonoBehaviour>()).ToList();

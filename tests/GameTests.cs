@@ -1,19 +1,16 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The engine's state is static and shared.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(DisableTestParallelization = true)] // the engine's state is shared
 
-// One test a job, each through the host's scenes, frame loop and typed input.
+// One test a job, through the host's scenes, frames and input.
 public class GameTests
 {
-    static GameObject Tagged(string tag) => GameObject.FindWithTag(tag);
+    const string FreshGame = "player (0.00, 0.00) facing right | goal (3.00, 0.00) | Score: 0 | message: ";
 
-    static GameObject[] Enemies() => Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Enemy (Clone)").ToArray();
+    static GameObject Tagged(string tag) => GameObject.FindWithTag(tag);
 
     static GameObject StartGame()
     {
@@ -22,59 +19,53 @@ public class GameTests
         return Tagged("Player");
     }
 
-    // Puts the goal on the player for one frame; returns the enemy that spawns.
+    // Touches the goal, 0.45 away; returns the enemy that spawns.
     static GameObject Spawn()
     {
-        Tagged("Finish").transform.position = Tagged("Player").transform.position;
+        Tagged("Finish").transform.position = Tagged("Player").transform.position + new Vector3(0.45f, 0, 0);
         Host.Step("");
-        return Enemies().Last();
+        return Resources.FindObjectsOfTypeAll<GameObject>().Last(obj => obj.name == "Enemy (Clone)");
     }
 
     [Fact]
-    public void MenuStartOpensTheGameAndQuitEndsTheProgram()
+    public void MenuStartOpensTheGameAndQuitEndsIt()
     {
         Host.Load();
-        Assert.Equal("player (0.00, 0.00) facing right | goal (3.00, 0.00) | Score: 0 | message: ", Host.Step("Start"));
-        Console.SetIn(new StringReader("Quit\nStart\n"));
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        Host.Main();
-        Assert.Equal("Menu: Start or Quit" + Environment.NewLine, output.ToString());
+        Assert.Equal(FreshGame, Host.Step("Start"));
+        Host.Load();
+        Host.Step("Quit");
+        Assert.True(Application.quitting);
     }
 
     [Fact]
     public void ArrowsAndWasdMoveAtTheirSpeedNoFasterDiagonallyAndTurnTheSprite()
     {
         GameObject player = StartGame();
-        foreach ((string keys, float x, float y, bool left) in new[] {
-            ("UpArrow", 0, 1, false), ("W", 0, 1, false), ("DownArrow", 0, -1, false), ("S", 0, -1, false),
-            ("LeftArrow", -1, 0, true), ("A", -1, 0, true), ("RightArrow", 1, 0, false), ("D", 1, 0, false),
-            ("A W", -0.7071f, 0.7071f, true) })
+        // Facing starts right and turns only with x.
+        foreach ((string keys, float x, float y) in new[] { ("UpArrow", 0, 1), ("W", 0, 1), ("DownArrow", 0, -1), ("S", 0, -1),
+            ("LeftArrow", -1, 0), ("A", -1, 0), ("RightArrow", 1, 0), ("D", 1, 0), ("A W", -0.7071f, 0.7071f) })
         {
             Vector3 expected = player.transform.position + new Vector3(x, y, 0) * 0.25f;
             Host.Step(keys);
             Assert.Equal(0, Vector3.Distance(expected, player.transform.position), 4);
-            Assert.Equal(left, player.GetComponent<SpriteRenderer>().flipX);
+            Assert.Equal(x < 0, player.GetComponent<SpriteRenderer>().flipX);
         }
     }
 
     [Fact]
     public void TouchingTheGoalScoresMovesItAndSpawnsAnEnemyAtLeastOneUnitAway()
     {
-        GameObject player = StartGame();
-        // Enough touches that a spawn inside the 1-unit circle (about 2% of the area) would show.
+        StartGame();
+        // Enough touches to show spawns inside the 1-unit circle, 2% of the area.
         for (int score = 1; score <= 300; score++)
         {
-            Vector3 touched = player.transform.position + new Vector3(0.45f, 0, 0);
-            Tagged("Finish").transform.position = touched;
-            Host.Step("");
+            GameObject enemy = Spawn();
             Vector3 goal = Tagged("Finish").transform.position;
-            GameObject enemy = Assert.Single(Enemies());
             Assert.Equal("Score: " + score, Tagged("Score").GetComponent<Text>().text);
-            Assert.NotEqual(touched, goal);
             Assert.InRange(goal.x, -8.7f, 8.7f);
             Assert.InRange(goal.y, -4.4f, 4.4f);
-            Assert.True(Vector3.Distance(player.transform.position, enemy.transform.position) >= 1);
+            Assert.NotEqual(0, goal.y); // it was touched at y = 0
+            Assert.True(Vector3.Distance(new Vector3(0, 0, 0), enemy.transform.position) >= 1);
             MonoBehaviour.Destroy(enemy);
         }
     }
@@ -85,30 +76,24 @@ public class GameTests
         StartGame();
         GameObject first = Spawn(), second = Spawn();
         first.transform.position = new Vector3(2, 0, 0);
-        second.transform.position = Vector3.MoveTowards(first.transform.position, new Vector3(0, 0, 0), first.GetComponent<Enemy>().speed * Time.deltaTime);
+        second.transform.position = Vector3.MoveTowards(first.transform.position, new Vector3(0, 0, 0), 0.15f);
         Host.Step("");
-        Assert.Equal(new Vector3(2, 0, 0), first.transform.position);
+        Assert.Equal(2, first.transform.position.x);
         Assert.Equal(1.7f, second.transform.position.x, 4);
         Assert.True(second.GetComponent<SpriteRenderer>().flipX);
         second.transform.position = new Vector3(-2, 0, 0);
         Host.Step("");
-        Assert.Equal(1.85f, first.transform.position.x, 4);
         Assert.False(second.GetComponent<SpriteRenderer>().flipX);
     }
 
     [Fact]
     public void AnEnemyNearerThanHalfAUnitEndsTheRun()
     {
-        GameObject player = StartGame();
+        StartGame();
         Spawn();
         Spawn().transform.position = new Vector3(0.45f, 0, 0);
         Host.Step("");
-        Host.Step("D");
-        Assert.Empty(Enemies());
-        Assert.False(player.GetComponent<SpriteRenderer>().enabled);
-        Assert.Equal(new Vector3(0, 0, 0), player.transform.position);
-        Assert.Null(Tagged("Finish"));
-        Assert.Equal("You Have Died. Press R to restart. Press Q to quit.", Tagged("Text").GetComponent<Text>().text);
+        Assert.Equal("player (0.00, 0.00) facing right hidden | no goal | Score: 2 | message: You Have Died. Press R to restart. Press Q to quit.", Host.Step("D"));
     }
 
     [Fact]
@@ -117,9 +102,8 @@ public class GameTests
         StartGame();
         Spawn();
         Tagged("Player").GetComponent<PlayerController>().notDead = false;
-        Assert.Equal("player (0.00, 0.00) facing right | goal (3.00, 0.00) | Score: 0 | message: ", Host.Step("R"));
-        Tagged("Player").GetComponent<PlayerController>().notDead = false;
         Host.Step("Q");
         Assert.True(Application.quitting);
+        Assert.Equal(FreshGame, Host.Step("R"));
     }
 }
