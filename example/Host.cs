@@ -67,7 +67,7 @@ public static class Host
         if (player == null) return "Menu: Start or Quit";
         return string.Join(" | ", new[] { "player " + Sprite(player) + (player.GetComponent<SpriteRenderer>().enabled ? "" : " hidden"),
             goal == null ? "no goal" : "goal " + At(goal) }
-            .Concat(Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Enemy (Clone)").Select(enemy => "enemy " + Sprite(enemy)))
+            .Concat(Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Enemy(Clone)").Select(enemy => "enemy " + Sprite(enemy)))
             .Append(Shown("Score")).Append("message: " + Shown("Text")));
     }
 

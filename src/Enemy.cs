@@ -33,9 +33,9 @@ public class Enemy : MonoBehaviour
 
         bool canMove = true;
 
-        // Matches by name, so only objects named exactly "Enemy" or "Enemy (Clone)" block
+        // Matches by name, so only objects named exactly "Enemy" or "Enemy(Clone)" block
         // movement; this includes this enemy itself.
-        IEnumerable<GameObject> objs = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Enemy" || obj.name == "Enemy (Clone)");
+        IEnumerable<GameObject> objs = Resources.FindObjectsOfTypeAll<GameObject>().Where(obj => obj.name == "Enemy" || obj.name == "Enemy(Clone)");
 
         foreach (GameObject obj in objs)
         {

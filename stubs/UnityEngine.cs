@@ -115,7 +115,7 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject clone = new GameObject(original.name + " (Clone)") { tag = original.tag };
+            GameObject clone = new GameObject(original.name + "(Clone)") { tag = original.tag };
             clone.transform.position = position;
             clone.components.AddRange(original.components.Select(component => component.CopyTo(clone)));
             return clone;

@@ -24,7 +24,7 @@ public class GameTests
     {
         Tagged("Finish").transform.position = Tagged("Player").transform.position + new Vector3(0.45f, 0, 0);
         Host.Step("");
-        return Resources.FindObjectsOfTypeAll<GameObject>().Last(obj => obj.name == "Enemy (Clone)");
+        return Resources.FindObjectsOfTypeAll<GameObject>().Last(obj => obj.name == "Enemy(Clone)");
     }
 
     [Fact]
